@@ -1,5 +1,7 @@
 using System.Runtime.InteropServices;
 
+[assembly: ComVisible(true)]
+
 namespace CSharpPlugin
 {
     /*
