@@ -29,10 +29,7 @@ public class CommandsRulesTests
 {
     private static object Call(string name, params object[] args)
     {
-        var types = new List<System.Type>();
-        foreach (object arg in args)
-            types.Add(arg is string ? typeof(string) : arg is List<string> ? typeof(List<string>) : typeof(ISch_Component));
-        MethodInfo method = typeof(Commands).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null, types.ToArray(), null);
+        MethodInfo method = typeof(Commands).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null, System.Type.GetTypeArray(args), null);
         return method.Invoke(new Commands(), args);
     }
 
