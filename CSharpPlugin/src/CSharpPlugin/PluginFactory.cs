@@ -15,7 +15,7 @@ namespace CSharpPlugin
         /// Called by the host with its client object; the returned object is used as the plugin's
         /// server module.
         /// </summary>
-        object InvokePluginFactory(DXP.IClient a);
+        object InvokePluginFactory(DXP.IClient argClient);
     }
 
     /*
@@ -31,10 +31,9 @@ namespace CSharpPlugin
         /// Each call builds a new module named "Octopart", which appears as the module name passed
         /// to the base ServerModule.
         /// </summary>
-        public object InvokePluginFactory(DXP.IClient a)
+        public object InvokePluginFactory(DXP.IClient argClient)
         {
-            PluginServerModule pluginServerModule = new PluginServerModule(a, "Octopart");
-            return pluginServerModule;
+            return new PluginServerModule(argClient, "Octopart");
         }
     }
 }
